@@ -1,0 +1,9 @@
+namespace Ixrivex.SelvaVan.Report
+{
+    /// <summary>
+    /// This class has no members.
+    /// </summary>
+    public class ReportBindings
+    {
+    }
+}
