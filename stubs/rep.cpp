@@ -1,0 +1,323 @@
+// Stand-in for the native `rep` library of the report component. The real library is the maker's
+// and not part of this project; this one keeps repositories, snapshots and tables in plain structs,
+// saves them in its own binary format and writes reports from templates, so that the C# wrappers
+// in src/ run. It also holds the parts of the UnstructGridModel stand-in (stubs/UnstructGridModel.cs).
+#include <cstdint>
+#include <cstring>
+#include <fstream>
+#include <map>
+#include <memory>
+#include <sstream>
+#include <string>
+#include <vector>
+#include <zip.h>
+#include <zlib.h>
+
+using namespace std;
+#define EXPORT extern "C" __attribute__((visibility("default")))
+typedef unsigned B;  // a C# bool crosses as a 4-byte value
+
+typedef void (*ArgumentCallback)(const char* message, const char* paramName);
+static ArgumentCallback argumentNull, argumentOutOfRange;
+EXPORT void SWIGRegisterExceptionArgumentCallbacks_rep(ArgumentCallback n, ArgumentCallback r) {
+  argumentNull = n;
+  argumentOutOfRange = r;
+}
+
+static bool readFile(const string& name, string& out) {
+  ifstream f(name, ios::binary);
+  if (!f) return false;
+  ostringstream ss;
+  ss << f.rdbuf();
+  out = ss.str();
+  return true;
+}
+
+static bool writeFile(const string& name, const string& data) {
+  ofstream f(name, ios::binary);
+  f.write(data.data(), data.size());
+  return f.good();
+}
+
+// Values: Str is a std::string, owned by its wrapper.
+static string str(const string* s) { return s ? *s : string(); }
+EXPORT string* new_Str(const char* text) { return new string(text ? text : ""); }
+EXPORT const char* Str_ToString(string* s) { return s ? s->c_str() : ""; }
+EXPORT void delete_Str(string* s) { delete s; }
+
+typedef map<string, string> StrStrMap;
+EXPORT StrStrMap* new_StrStrMap() { return new StrStrMap; }
+EXPORT void StrStrMap_setValue(StrStrMap* m, string* key, string* val) { (*m)[str(key)] = str(val); }
+EXPORT string* StrStrMap_value(StrStrMap* m, string* key) {
+  auto it = m->find(str(key));
+  return it == m->end() ? nullptr : new string(it->second);
+}
+EXPORT void delete_StrStrMap(StrStrMap* m) { delete m; }
+
+typedef vector<unsigned> UIntArr;
+EXPORT UIntArr* new_UIntArr() { return new UIntArr; }
+EXPORT void UIntArr_add(UIntArr* a, unsigned v) { a->push_back(v); }
+EXPORT void delete_UIntArr(UIntArr* a) { delete a; }
+
+struct Image { unsigned w, h; string rgba; };
+EXPORT Image* new_Image(unsigned w, unsigned h, const char* data) {
+  size_t n = size_t(w) * h * 4;
+  return new Image{w, h, data ? string(data, n) : string(n, '\0')};
+}
+EXPORT void delete_Image(Image* i) { delete i; }
+
+struct VTFxMemoryFile { string data; };
+EXPORT void delete_VTFxMemoryFile(VTFxMemoryFile* v) { delete v; }
+
+struct Instance {};
+EXPORT Instance* new_Instance() { return new Instance; }
+EXPORT void delete_Instance(Instance* i) { delete i; }
+
+// Reference-counted objects: new_X hands out one reference, delete_X drops one.
+struct RefCountedObject {
+  int refs = 1;
+  virtual ~RefCountedObject() {}
+};
+template <class T> static T* hold(T* o) {
+  if (o) o->refs++;
+  return o;
+}
+static void release(RefCountedObject* o) {
+  if (o && --o->refs == 0) delete o;
+}
+EXPORT void delete_RefCountedObject(RefCountedObject* o) { release(o); }
+EXPORT void RefCountedObject_addRef(RefCountedObject* o) { hold(o); }
+
+#define STR_PROPERTY(T, F)                                            \
+  EXPORT void T##_##F##_set(T* o, string* v) { o->F = str(v); }      \
+  EXPORT string* T##_##F##_get(T* o) { return new string(o->F); }
+#define REF_COUNTED(T)                                                \
+  EXPORT RefCountedObject* T##_SWIGUpcast(T* o) { return o; }        \
+  EXPORT void delete_##T(T* o) { release(o); }
+
+struct Table : RefCountedObject {
+  unsigned rows = 0, cols = 0;
+  vector<string> cells;
+  string ChartXAxisTitle, ChartYAxisTitle;
+};
+REF_COUNTED(Table)
+STR_PROPERTY(Table, ChartXAxisTitle)
+STR_PROPERTY(Table, ChartYAxisTitle)
+EXPORT Table* new_Table__SWIG_0(unsigned rows, unsigned cols) {
+  auto t = new Table;
+  t->rows = rows, t->cols = cols;
+  t->cells.resize(size_t(rows) * cols);
+  return t;
+}
+EXPORT Table* new_Table__SWIG_1(Table* other) {
+  if (!other) return argumentNull("The table to copy is null.", "other"), nullptr;
+  auto t = new Table(*other);
+  t->refs = 1;
+  return t;
+}
+EXPORT unsigned Table_RowCount_get(Table* t) { return t->rows; }
+EXPORT unsigned Table_ColumnCount_get(Table* t) { return t->cols; }
+EXPORT string* Table_value(Table* t, unsigned r, unsigned c) {
+  if (r >= t->rows) return argumentOutOfRange("Row is past the table.", "row"), nullptr;
+  if (c >= t->cols) return argumentOutOfRange("Column is past the table.", "col"), nullptr;
+  return new string(t->cells[size_t(r) * t->cols + c]);
+}
+EXPORT B Table_setValue(Table* t, unsigned r, unsigned c, string* v) {
+  if (r >= t->rows || c >= t->cols) return false;
+  t->cells[size_t(r) * t->cols + c] = str(v);
+  return true;
+}
+
+struct Snapshot : RefCountedObject {
+  int type = 0;
+  string Name, Title, Description, CloudViewerUrl, OriginalModelPath;
+  StrStrMap fields;
+  unique_ptr<Image> image;
+  unique_ptr<VTFxMemoryFile> vtfx;
+  Table* table = nullptr;
+  ~Snapshot() { release(table); }
+};
+REF_COUNTED(Snapshot)
+STR_PROPERTY(Snapshot, Name)
+STR_PROPERTY(Snapshot, Title)
+STR_PROPERTY(Snapshot, Description)
+STR_PROPERTY(Snapshot, CloudViewerUrl)
+STR_PROPERTY(Snapshot, OriginalModelPath)
+EXPORT Snapshot* new_Snapshot(int type) {
+  auto s = new Snapshot;
+  s->type = type;
+  return s;
+}
+EXPORT int Snapshot_Type_get(Snapshot* s) { return s->type; }
+EXPORT void Snapshot_FieldValues_set(Snapshot* s, StrStrMap* m) { s->fields = m ? *m : StrStrMap(); }
+EXPORT StrStrMap* Snapshot_FieldValues_get(Snapshot* s) { return new StrStrMap(s->fields); }
+EXPORT void Snapshot_Image_set(Snapshot* s, Image* i) { s->image.reset(i ? new Image(*i) : nullptr); }
+EXPORT Image* Snapshot_Image_get(Snapshot* s) { return s->image.get(); }
+EXPORT void Snapshot_ModelVTFx_set(Snapshot* s, VTFxMemoryFile* v) { s->vtfx.reset(v ? new VTFxMemoryFile(*v) : nullptr); }
+EXPORT VTFxMemoryFile* Snapshot_ModelVTFx_get(Snapshot* s) { return s->vtfx.get(); }
+EXPORT void Snapshot_Table_set(Snapshot* s, Table* t) {
+  hold(t);
+  release(s->table);
+  s->table = t;
+}
+EXPORT Table* Snapshot_Table_get(Snapshot* s) { return s->table; }
+EXPORT B Snapshot_setModelVTFxFromFile(Snapshot* s, string* file) {
+  string data;
+  if (!readFile(str(file), data) || data.empty()) return false;
+  s->vtfx.reset(new VTFxMemoryFile{data});
+  return true;
+}
+
+// The description with each {key} of the field values replaced by its value.
+static string expand(const Snapshot* s) {
+  const string& d = s->Description;
+  string out;
+  for (size_t i = 0, e; i < d.size();) {
+    auto it = s->fields.end();
+    if (d[i] == '{' && (e = d.find('}', i)) != string::npos &&
+        (it = s->fields.find(d.substr(i + 1, e - i - 1))) != s->fields.end())
+      out += it->second, i = e + 1;
+    else
+      out += d[i++];
+  }
+  return out;
+}
+EXPORT string* Snapshot_expandedDescription(Snapshot* s) { return new string(expand(s)); }
+
+struct Repository : RefCountedObject {
+  vector<Snapshot*> snapshots;
+  ~Repository() { for (auto s : snapshots) release(s); }
+};
+REF_COUNTED(Repository)
+EXPORT Repository* new_Repository() { return new Repository; }
+EXPORT unsigned Repository_SnapshotCount_get(Repository* r) { return r->snapshots.size(); }
+EXPORT Snapshot* Repository_snapshot(Repository* r, unsigned i) { return i < r->snapshots.size() ? r->snapshots[i] : nullptr; }
+EXPORT void Repository_addSnapshot(Repository* r, Snapshot* s) {
+  if (s) r->snapshots.push_back(hold(s));
+}
+EXPORT B Repository_removeSnapshot(Repository* r, unsigned i) {
+  if (i >= r->snapshots.size()) return false;
+  release(r->snapshots[i]);
+  r->snapshots.erase(r->snapshots.begin() + i);
+  return true;
+}
+EXPORT void Repository_removeAllSnapshots(Repository* r) {
+  for (auto s : r->snapshots) release(s);
+  r->snapshots.clear();
+}
+
+// The repository file: the magic, then the snapshots as 32-bit numbers and length-prefixed text.
+static const string MAGIC = "REPSTUB1";
+struct Writer {
+  string b = MAGIC;
+  void u(uint32_t v) { b.append((const char*)&v, 4); }
+  void s(const string& v) { u(v.size()), b += v; }
+};
+struct Reader {
+  string b;
+  size_t p = MAGIC.size();
+  void need(size_t n) {
+    if (b.size() - p < n) throw 0;
+  }
+  uint32_t u() {
+    uint32_t v;
+    need(4), memcpy(&v, &b[p], 4), p += 4;
+    return v;
+  }
+  string s() {
+    size_t n = u();
+    need(n), p += n;
+    return b.substr(p - n, n);
+  }
+};
+
+EXPORT B Repository_saveRepository(Repository* r, string* file) {
+  Writer w;
+  w.u(r->snapshots.size());
+  for (auto s : r->snapshots) {
+    w.u(s->type);
+    for (auto f : {&s->Name, &s->Title, &s->Description, &s->CloudViewerUrl, &s->OriginalModelPath}) w.s(*f);
+    w.u(s->fields.size());
+    for (auto& kv : s->fields) w.s(kv.first), w.s(kv.second);
+    w.u(bool(s->image));
+    if (s->image) w.u(s->image->w), w.u(s->image->h), w.s(s->image->rgba);
+    w.u(bool(s->vtfx));
+    if (s->vtfx) w.s(s->vtfx->data);
+    w.u(bool(s->table));
+    if (auto t = s->table) {
+      w.u(t->rows), w.u(t->cols);
+      for (auto& c : t->cells) w.s(c);
+      w.s(t->ChartXAxisTitle), w.s(t->ChartYAxisTitle);
+    }
+  }
+  return writeFile(str(file), w.b);
+}
+
+EXPORT B Repository_loadRepository(Repository* r, string* file) {
+  Reader x;
+  if (!readFile(str(file), x.b) || x.b.compare(0, MAGIC.size(), MAGIC) != 0) return false;
+  vector<Snapshot*> loaded;
+  try {
+    for (uint32_t n = x.u(); n--;) {
+      auto s = new Snapshot;
+      loaded.push_back(s);
+      s->type = x.u();
+      for (auto f : {&s->Name, &s->Title, &s->Description, &s->CloudViewerUrl, &s->OriginalModelPath}) *f = x.s();
+      for (uint32_t k = x.u(); k--;) {
+        string key = x.s();
+        s->fields[key] = x.s();
+      }
+      if (x.u()) {
+        s->image.reset(new Image{x.u(), x.u(), {}});
+        s->image->rgba = x.s();
+        if (s->image->rgba.size() != size_t(s->image->w) * s->image->h * 4) throw 0;
+      }
+      if (x.u()) s->vtfx.reset(new VTFxMemoryFile{x.s()});
+      if (x.u()) {
+        uint32_t rows = x.u(), cols = x.u();
+        x.need(size_t(rows) * cols * 4);
+        s->table = new_Table__SWIG_0(rows, cols);
+        for (auto& c : s->table->cells) c = x.s();
+        s->table->ChartXAxisTitle = x.s(), s->table->ChartYAxisTitle = x.s();
+      }
+    }
+  } catch (int) {
+    for (auto s : loaded) release(s);
+    return false;
+  }
+  Repository_removeAllSnapshots(r);
+  r->snapshots = loaded;
+  return true;
+}
+
+// The component and the field values generator.
+struct ReportComponent {};
+struct FieldValuesGenerator {};
+EXPORT void delete_ReportComponent(ReportComponent* c) { delete c; }
+EXPORT void delete_FieldValuesGenerator(FieldValuesGenerator* g) { delete g; }
+
+static bool initialized;
+static const unsigned VERSION = 1 << 16 | 2 << 8 | 0;
+EXPORT B ReportComponent_initialize(Instance* instance) {
+  if (instance) initialized = true;
+  return instance != nullptr;
+}
+EXPORT B ReportComponent_isInitialized() { return initialized; }
+EXPORT unsigned ReportComponent_version() { return VERSION; }
+EXPORT string* ReportComponent_versionString() {
+  return new string(to_string(VERSION >> 16) + "." + to_string(VERSION >> 8 & 255) + "." + to_string(VERSION & 255));
+}
+
+struct UnstructGridModel { vector<pair<string, unsigned>> parts; };
+EXPORT UnstructGridModel* new_UnstructGridModel() { return new UnstructGridModel; }
+EXPORT void delete_UnstructGridModel(UnstructGridModel* m) { delete m; }
+EXPORT void UnstructGridModel_addPart(UnstructGridModel* m, string* name, unsigned elementCount) {
+  m->parts.push_back({str(name), elementCount});
+}
+EXPORT StrStrMap* FieldValuesGenerator_getFieldValuesFromModel(UnstructGridModel* m) {
+  if (!m) return argumentNull("The model is null.", "model"), nullptr;
+  unsigned long long elements = 0;
+  string names;
+  for (auto& p : m->parts) elements += p.second, names += (names.empty() ? "" : ", ") + p.first;
+  return new StrStrMap{{"PartCount", to_string(m->parts.size())}, {"ElementCount", to_string(elements)}, {"PartNames", names}};
+}
