@@ -4,6 +4,7 @@
 // in src/ run. It also holds the parts of the UnstructGridModel stand-in (stubs/UnstructGridModel.cs).
 #include <cstdint>
 #include <cstring>
+#include <functional>
 #include <fstream>
 #include <map>
 #include <memory>
@@ -88,11 +89,11 @@ static void release(RefCountedObject* o) {
 EXPORT void delete_RefCountedObject(RefCountedObject* o) { release(o); }
 EXPORT void RefCountedObject_addRef(RefCountedObject* o) { hold(o); }
 
-#define STR_PROPERTY(T, F)                                            \
-  EXPORT void T##_##F##_set(T* o, string* v) { o->F = str(v); }      \
+#define STR_PROPERTY(T, F) \
+  EXPORT void T##_##F##_set(T* o, string* v) { o->F = str(v); } \
   EXPORT string* T##_##F##_get(T* o) { return new string(o->F); }
-#define REF_COUNTED(T)                                                \
-  EXPORT RefCountedObject* T##_SWIGUpcast(T* o) { return o; }        \
+#define REF_COUNTED(T) \
+  EXPORT RefCountedObject* T##_SWIGUpcast(T* o) { return o; } \
   EXPORT void delete_##T(T* o) { release(o); }
 
 struct Table : RefCountedObject {
@@ -128,6 +129,7 @@ EXPORT B Table_setValue(Table* t, unsigned r, unsigned c, string* v) {
   return true;
 }
 
+enum { OBJECT_IMAGE = 1, OBJECT_VTFX, OBJECT_TABLE };
 struct Snapshot : RefCountedObject {
   int type = 0;
   string Name, Title, Description, CloudViewerUrl, OriginalModelPath;
@@ -321,3 +323,150 @@ EXPORT StrStrMap* FieldValuesGenerator_getFieldValuesFromModel(UnstructGridModel
   for (auto& p : m->parts) elements += p.second, names += (names.empty() ? "" : ", ") + p.first;
   return new StrStrMap{{"PartCount", to_string(m->parts.size())}, {"ElementCount", to_string(elements)}, {"PartNames", names}};
 }
+
+// Reports. Templates hold placeholders {{snapshot:NAME}}, {{reference:NAME}} and {{generic}}.
+struct Creator {
+  Repository* repo;
+  string templateFile;
+  Repository* reference = nullptr;
+  UIntArr indices;
+  bool use3d = false, embed = false;
+  ~Creator() { release(repo), release(reference); }
+};
+struct Placeholder { size_t pos, end; string text, kind, name; };
+static vector<Placeholder> findPlaceholders(const string& t) {
+  vector<Placeholder> out;
+  for (size_t p = t.find("{{"), e; p != string::npos && (e = t.find("}}", p)) != string::npos; p = t.find("{{", p + 2)) {
+    string x = t.substr(p + 2, e - p - 2), kind = x.substr(0, x.find(':'));
+    if (x == "generic" || ((kind == "snapshot" || kind == "reference") && kind.size() < x.size()))
+      out.push_back({p, e + 2, x, kind, x.substr(min(x.size(), kind.size() + 1))});
+  }
+  return out;
+}
+static vector<Snapshot*> resolve(const Creator* c, const Placeholder& p) {
+  vector<Snapshot*> out;
+  if (p.kind == "generic") {
+    if (c->indices.empty()) return c->repo->snapshots;
+    for (auto i : c->indices)
+      if (i < c->repo->snapshots.size()) out.push_back(c->repo->snapshots[i]);
+  } else if (Repository* r = p.kind == "snapshot" ? c->repo : c->reference) {
+    for (auto s : r->snapshots)
+      if (s->Name == p.name) return {s};
+  }
+  return out;
+}
+
+typedef bool (*TemplateReader)(const string& file, string& text);
+static B summarize(TemplateReader read, string* file, string* summary) {
+  string t, s;
+  if (!read(str(file), t)) return false;
+  for (auto& p : findPlaceholders(t)) s += p.text + "\n";
+  if (summary) *summary = s;
+  return true;
+}
+static B validate(TemplateReader read, Creator* c, string* summary) {
+  string t, s;
+  if (!read(c->templateFile, t)) s = "template " + c->templateFile + " can't be read\n";
+  for (auto& p : findPlaceholders(t))
+    if (p.kind == "reference" && !c->reference) s += p.text + ": no reference repository\n";
+    else if (p.kind != "generic" && resolve(c, p).empty()) s += p.text + ": no snapshot of that name\n";
+  for (auto i : c->indices)
+    if (i >= c->repo->snapshots.size()) s += "generic index " + to_string(i) + " is past the repository's end\n";
+  if (summary) *summary = s;
+  return s.empty();
+}
+
+// Replaces each placeholder that resolves, or the element `tag` around it, by rendered snapshots.
+typedef function<vector<Snapshot*>(const Placeholder&)> Resolver;
+typedef function<string(const vector<Snapshot*>&, const string& replaced)> Renderer;
+static string fill(const string& t, const string& tag, Resolver resolve, Renderer render) {
+  string out;
+  size_t last = 0;
+  for (auto& p : findPlaceholders(t)) {
+    size_t from = p.pos, to = p.end, a = t.rfind("<" + tag + ">", p.pos), b = t.rfind("<" + tag + " ", p.pos);
+    if (!tag.empty()) {
+      from = a == string::npos ? b : b == string::npos ? a : max(a, b);
+      to = t.find("</" + tag + ">", p.end);
+      to += to == string::npos ? 0 : tag.size() + 3;
+    }
+    auto snapshots = resolve(p);
+    if (snapshots.empty() || from == string::npos || to == string::npos || from < last) continue;
+    out += t.substr(last, from - last) + render(snapshots, t.substr(from, to - from));
+    last = to;
+  }
+  return out + t.substr(last);
+}
+
+static string be32(uint32_t v) { return {char(v >> 24), char(v >> 16), char(v >> 8), char(v)}; }
+static string png(const Image& im) {
+  string raw, out = "\x89PNG\r\n\x1a\n";
+  for (size_t y = 0, row = size_t(im.w) * 4; y < im.h; y++) raw += '\0', raw.append(im.rgba, y * row, row);
+  uLongf n = compressBound(raw.size());
+  string z(n, '\0');
+  compress((Bytef*)&z[0], &n, (const Bytef*)raw.data(), raw.size());
+  z.resize(n);
+  for (auto chunk : {string("IHDR") + be32(im.w) + be32(im.h) + string("\x08\x06\0\0\0", 5), "IDAT" + z, string("IEND")})
+    out += be32(chunk.size() - 4) + chunk + be32(crc32(0, (const Bytef*)chunk.data(), chunk.size()));
+  return out;
+}
+static string base64(const string& in) {
+  static const char* abc = "ABCDEFGHIJKLMNOPQRSTUVWXYZabcdefghijklmnopqrstuvwxyz0123456789+/";
+  string out;
+  for (size_t i = 0; i < in.size(); i += 3) {
+    uint32_t v = uint8_t(in[i]) << 16 | (i + 1 < in.size() ? uint8_t(in[i + 1]) << 8 : 0) | (i + 2 < in.size() ? uint8_t(in[i + 2]) : 0);
+    for (int k = 0; k < 4; k++) out += i + k <= in.size() ? abc[v >> (18 - 6 * k) & 63] : '=';
+  }
+  return out;
+}
+static string escape(const string& s) {
+  string out;
+  for (char ch : s) out += ch == '&' ? "&amp;" : ch == '<' ? "&lt;" : ch == '>' ? "&gt;" : ch == '"' ? "&quot;" : string(1, ch);
+  return out;
+}
+static string axisTitles(const Table* t) {
+  return t->ChartXAxisTitle + (t->ChartXAxisTitle.empty() || t->ChartYAxisTitle.empty() ? "" : " / ") + t->ChartYAxisTitle;
+}
+static const string& cell(const Table* t, unsigned r, unsigned c) { return t->cells[size_t(r) * t->cols + c]; }
+
+static string html(const Creator* c, const Snapshot* s) {
+  string h = "<section><h2>" + escape(s->Title) + "</h2><p>" + escape(expand(s)) + "</p>", img;
+  if (s->image) img = "<img src=\"data:image/png;base64," + base64(png(*s->image)) + "\">";
+  if (s->type == OBJECT_VTFX && s->vtfx && c->use3d)
+    img = "<object type=\"application/x-vtfx\" data=\"data:application/x-vtfx;base64," + base64(s->vtfx->data) + "\">" + img + "</object>";
+  h += img;
+  if (auto t = s->table) {
+    h += "<table>" + (axisTitles(t).empty() ? "" : "<caption>" + escape(axisTitles(t)) + "</caption>");
+    for (unsigned r = 0; r < t->rows; r++) {
+      h += "<tr>";
+      for (unsigned k = 0; k < t->cols; k++) h += (r ? "<td>" : "<th>") + escape(cell(t, r, k)) + (r ? "</td>" : "</th>");
+      h += "</tr>";
+    }
+    h += "</table>";
+  }
+  if (!s->CloudViewerUrl.empty()) h += "<p><a href=\"" + escape(s->CloudViewerUrl) + "\">" + escape(s->CloudViewerUrl) + "</a></p>";
+  return h + "</section>\n";
+}
+static bool generateReportCreatorHtml(Creator* c, const string& file) {
+  string t;
+  return readFile(c->templateFile, t) &&
+         writeFile(file, fill(t, "", [&](const Placeholder& p) { return resolve(c, p); }, [&](const vector<Snapshot*>& list, const string&) {
+           string h;
+           for (auto s : list) h += html(c, s);
+           return h;
+         }));
+}
+
+#define CREATOR(T, read) \
+  EXPORT Creator* new_##T(Repository* r, string* templateFile) { \
+    if (!r) return argumentNull("The repository is null.", "repository"), nullptr; \
+    return new Creator{hold(r), str(templateFile)}; \
+  } \
+  EXPORT void delete_##T(Creator* c) { delete c; } \
+  EXPORT void T##_setReferenceRepository(Creator* c, Repository* r) { hold(r), release(c->reference), c->reference = r; } \
+  EXPORT void T##_setGenericSnapshotIndices(Creator* c, UIntArr* a) { c->indices = a ? *a : UIntArr(); } \
+  EXPORT void T##_setUse3dPlugin(Creator* c, B use) { c->use3d = use; } \
+  EXPORT void T##_setEmbedVTFx(Creator* c, B embed) { c->embed = embed; } \
+  EXPORT B T##_summarize(string* templateFile, string* summary) { return summarize(read, templateFile, summary); } \
+  EXPORT B T##_validate(Creator* c, string* summary) { return validate(read, c, summary); } \
+  EXPORT B T##_generate(Creator* c, string* file) { return generate##T(c, str(file)); }
+CREATOR(ReportCreatorHtml, readFile)
