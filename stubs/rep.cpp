@@ -469,4 +469,111 @@ static bool generateReportCreatorHtml(Creator* c, const string& file) {
   EXPORT B T##_summarize(string* templateFile, string* summary) { return summarize(read, templateFile, summary); } \
   EXPORT B T##_validate(Creator* c, string* summary) { return validate(read, c, summary); } \
   EXPORT B T##_generate(Creator* c, string* file) { return generate##T(c, str(file)); }
+
+
+// Word and PowerPoint packages, read and written with libzip.
+static bool zipRead(const string& file, const string& entry, string& out) {
+  zip_t* z = zip_open(file.c_str(), ZIP_RDONLY, nullptr);
+  zip_stat_t st;
+  zip_file_t* f = z && zip_stat(z, entry.c_str(), 0, &st) == 0 ? zip_fopen(z, entry.c_str(), 0) : nullptr;
+  bool ok = f && (out.resize(st.size), zip_fread(f, &out[0], st.size) == zip_int64_t(st.size));
+  if (f) zip_fclose(f);
+  if (z) zip_discard(z);
+  return ok;
+}
+static const string REL = "http://schemas.openxmlformats.org/officeDocument/2006/relationships/";
+static const string DML = "http://schemas.openxmlformats.org/drawingml/2006/";
+// The template's parts as changed for the report; root is word/ or ppt/, up leads from the relating part to root.
+struct Package {
+  string templateFile, root, up;
+  map<string, string> parts;
+  int files = 0;
+  string& part(const string& name) {
+    if (!parts.count(name) && !zipRead(templateFile, name, parts[name]))
+      parts[name] = "<?xml version=\"1.0\" encoding=\"UTF-8\"?><Relationships xmlns=\"http://schemas.openxmlformats.org/package/2006/relationships\"></Relationships>";
+    return parts[name];
+  }
+  void insert(const string& name, const string& before, const string& xml) {
+    string& p = part(name);
+    p.insert(p.rfind(before), xml);
+  }
+  string relate(const string& rels, const string& type, const string& target) {
+    string id = "rIdRep" + to_string(++files);
+    insert(rels, "</Relationships>", "<Relationship Id=\"" + id + "\" Type=\"" + REL + type + "\" Target=\"" + target + "\"/>");
+    return id;
+  }
+  // Stores data as media/<n>.png or embeddings/<n>.vtfx, related from the part of rels.
+  string add(const string& rels, const string& folder, const string& ext, const string& data) {
+    string name = folder + to_string(files + 1) + "." + ext;
+    parts[root + name] = data;
+    if (part("[Content_Types].xml").find("Extension=\"" + ext + "\"") == string::npos)
+      insert("[Content_Types].xml", "</Types>", "<Default Extension=\"" + ext + "\" ContentType=\"" + (ext == "png" ? "image/png" : "application/x-vtfx") + "\"/>");
+    return relate(rels, ext == "png" ? "image" : "package", up + name);
+  }
+  bool write(const string& file) {
+    string data;
+    zip_t* z = readFile(templateFile, data) && writeFile(file, data) ? zip_open(file.c_str(), 0, nullptr) : nullptr;
+    if (!z) return false;
+    for (auto& p : parts) zip_file_add(z, p.first.c_str(), zip_source_buffer(z, p.second.data(), p.second.size(), 0), ZIP_FL_OVERWRITE);
+    return zip_close(z) == 0;
+  }
+};
+static long long attribute(const string& xml, const string& tag, const string& name, long long otherwise) {
+  size_t p = xml.find("<" + tag + " "), a = xml.find(" " + name + "=\"", p);
+  return p == string::npos || a > xml.find('>', p) ? otherwise : atoll(&xml[a + name.size() + 3]);
+}
+static string xfrm(long long x, long long y, long long cx, long long cy) {
+  return "<a:off x=\"" + to_string(x) + "\" y=\"" + to_string(y) + "\"/><a:ext cx=\"" + to_string(cx) + "\" cy=\"" + to_string(cy) + "\"/>";
+}
+static string blip(const string& id) { return "<a:blip r:embed=\"" + id + "\"/><a:stretch><a:fillRect/></a:stretch>"; }
+
+static string wordParagraph(const string& text, bool bold = false) {
+  return "<w:p><w:r>" + string(bold ? "<w:rPr><w:b/></w:rPr>" : "") + "<w:t xml:space=\"preserve\">" + escape(text) + "</w:t></w:r></w:p>";
+}
+static string wordPicture(const string& id, int n, long long cx, long long cy) {
+  string pr = " id=\"" + to_string(n) + "\" name=\"Picture " + to_string(n) + "\"/>";
+  return "<w:p><w:r><w:drawing><wp:inline xmlns:wp=\"" + DML + "wordprocessingDrawing\"><wp:extent cx=\"" + to_string(cx) + "\" cy=\"" +
+         to_string(cy) + "\"/><wp:docPr" + pr + "<a:graphic xmlns:a=\"" + DML + "main\"><a:graphicData uri=\"" + DML +
+         "picture\"><pic:pic xmlns:pic=\"" + DML + "picture\"><pic:nvPicPr><pic:cNvPr" + pr + "<pic:cNvPicPr/></pic:nvPicPr><pic:blipFill>" +
+         blip(id) + "</pic:blipFill><pic:spPr><a:xfrm>" + xfrm(0, 0, cx, cy) +
+         "</a:xfrm><a:prstGeom prst=\"rect\"/></pic:spPr></pic:pic></a:graphicData></a:graphic></wp:inline></w:drawing></w:r></w:p>";
+}
+static bool wordTemplate(const string& file, string& text) { return zipRead(file, "word/document.xml", text); }
+static bool generateReportCreatorWord(Creator* c, const string& file) {
+  Package pk{c->templateFile, "word/", ""};
+  string doc, rels = "word/_rels/document.xml.rels";
+  if (!wordTemplate(c->templateFile, doc)) return false;
+  long long width = attribute(doc, "w:pgSz", "w:w", 11906) - attribute(doc, "w:pgMar", "w:left", 1440) - attribute(doc, "w:pgMar", "w:right", 1440);
+  pk.parts["word/document.xml"] = fill(doc, "w:p", [&](const Placeholder& p) { return resolve(c, p); }, [&](const vector<Snapshot*>& list, const string&) {
+    string x;
+    for (auto s : list) {
+      x += wordParagraph(s->Title, true) + wordParagraph(expand(s));
+      if (auto i = s->image.get()) {
+        string id = pk.add(rels, "media/", "png", png(*i));
+        x += wordPicture(id, pk.files, width * 635, width * 635 * i->h / max(i->w, 1u));
+      }
+      if (s->type == OBJECT_VTFX && c->use3d) x += wordParagraph("3D model: " + s->Name);
+      if (s->type == OBJECT_VTFX && s->vtfx && c->embed) pk.add(rels, "embeddings/", "vtfx", s->vtfx->data);
+      if (auto t = s->table) {
+        if (!axisTitles(t).empty()) x += wordParagraph(axisTitles(t));
+        x += "<w:tbl><w:tblPr><w:tblBorders>";
+        for (auto side : {"top", "left", "bottom", "right", "insideH", "insideV"}) x += "<w:" + string(side) + " w:val=\"single\" w:sz=\"4\"/>";
+        x += "</w:tblBorders></w:tblPr><w:tblGrid>";
+        for (unsigned k = 0; k < t->cols; k++) x += "<w:gridCol w:w=\"" + to_string(width / t->cols) + "\"/>";
+        x += "</w:tblGrid>";
+        for (unsigned r = 0; r < t->rows; r++) {
+          x += "<w:tr>";
+          for (unsigned k = 0; k < t->cols; k++) x += "<w:tc>" + wordParagraph(cell(t, r, k), !r) + "</w:tc>";
+          x += "</w:tr>";
+        }
+        x += "</w:tbl><w:p/>";
+      }
+      if (!s->CloudViewerUrl.empty()) x += wordParagraph(s->CloudViewerUrl);
+    }
+    return x;
+  });
+  return pk.write(file);
+}
+
 CREATOR(ReportCreatorHtml, readFile)
+CREATOR(ReportCreatorWord, wordTemplate)

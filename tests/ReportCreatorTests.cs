@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.IO.Compression;
+using System.Linq;
 using Ixrivex.SelvaVan.Report;
 using Xunit;
 
@@ -108,5 +110,35 @@ public class ReportCreatorTests
         Assert.Equal("", summary.ToString());
         Assert.False(new ReportCreatorHtml(repo, S("/no/such/template.html")).validate(summary));
         Assert.Equal("template /no/such/template.html can't be read\n", summary.ToString());
+    }
+
+    static string Template(string name) => Path.Combine(AppContext.BaseDirectory, "../../../../templates", name);
+
+    static string Entry(ZipArchive zip, string name) => new StreamReader(zip.GetEntry(name).Open()).ReadToEnd();
+
+    static bool HasPart(ZipArchive zip, string prefix, string extension) =>
+        zip.Entries.Any(e => e.FullName.StartsWith(prefix) && e.FullName.EndsWith(extension));
+
+    [Fact]
+    public void WordReportHoldsEachSnapshotAndTheModelOnlyWhenEmbedded()
+    {
+        var summary = S("");
+        Assert.True(ReportCreatorWord.summarize(S(Template("report.docx")), summary));
+        Assert.Equal("snapshot:Overview\nreference:Overview\ngeneric\n", summary.ToString());
+        foreach (bool embed in new[] { false, true })
+        {
+            var creator = new ReportCreatorWord(SampleRepository(), S(Template("report.docx")));
+            creator.setEmbedVTFx(embed);
+            string report = Path.GetTempFileName();
+            Assert.True(creator.generate(S(report)));
+            using var zip = ZipFile.OpenRead(report);
+            string document = Entry(zip, "word/document.xml");
+            foreach (string text in new[] { "Picture title", "2 parts", ">Step<", ">Head<", ">42.5<", "Model title", "{{snapshot:Overview}}" })
+                Assert.Contains(text, document);
+            Assert.DoesNotContain("{{generic}}", document);
+            Assert.True(HasPart(zip, "word/media/", ".png"));
+            Assert.Contains("Extension=\"png\"", Entry(zip, "[Content_Types].xml"));
+            Assert.Equal(embed, HasPart(zip, "word/embeddings/", ".vtfx"));
+        }
     }
 }
