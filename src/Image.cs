@@ -3,9 +3,6 @@ namespace Ixrivex.SelvaVan.Report {
 using System;
 using System.Runtime.InteropServices;
 
-/// <summary>
-/// A native RGBA image, four bytes a pixel, row by row.
-/// </summary>
 public class Image : IDisposable {
   private HandleRef swigCPtr;
   protected bool swigCMemOwn;

@@ -3,9 +3,6 @@ namespace Ixrivex.SelvaVan.Report {
 using System;
 using System.Runtime.InteropServices;
 
-/// <summary>
-/// The component instance that ReportComponent.initialize takes.
-/// </summary>
 public class Instance : IDisposable {
   private HandleRef swigCPtr;
   protected bool swigCMemOwn;

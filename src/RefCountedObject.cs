@@ -3,10 +3,6 @@ namespace Ixrivex.SelvaVan.Report {
 using System;
 using System.Runtime.InteropServices;
 
-/// <summary>
-/// Base of the reference-counted native objects. Dispose drops the reference this wrapper owns;
-/// the native object is freed with its last reference.
-/// </summary>
 public class RefCountedObject : IDisposable {
   private HandleRef swigCPtr;
   protected bool swigCMemOwn;

@@ -3,9 +3,6 @@ namespace Ixrivex.SelvaVan.Report {
 using System;
 using System.Runtime.InteropServices;
 
-/// <summary>
-/// A native UTF-8 string, the way text passes to and from the component.
-/// </summary>
 public class Str : IDisposable {
   private HandleRef swigCPtr;
   protected bool swigCMemOwn;

@@ -3,9 +3,6 @@ namespace Ixrivex.SelvaVan.Report {
 using System;
 using System.Runtime.InteropServices;
 
-/// <summary>
-/// A native map of text keys to text values, such as a snapshot's field values.
-/// </summary>
 public class StrStrMap : IDisposable {
   private HandleRef swigCPtr;
   protected bool swigCMemOwn;

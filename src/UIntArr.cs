@@ -3,9 +3,6 @@ namespace Ixrivex.SelvaVan.Report {
 using System;
 using System.Runtime.InteropServices;
 
-/// <summary>
-/// A native array of unsigned indices.
-/// </summary>
 public class UIntArr : IDisposable {
   private HandleRef swigCPtr;
   protected bool swigCMemOwn;

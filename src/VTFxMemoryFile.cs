@@ -3,9 +3,6 @@ namespace Ixrivex.SelvaVan.Report {
 using System;
 using System.Runtime.InteropServices;
 
-/// <summary>
-/// A VTFx model held in native memory; snapshots load it with setModelVTFxFromFile.
-/// </summary>
 public class VTFxMemoryFile : IDisposable {
   private HandleRef swigCPtr;
   protected bool swigCMemOwn;

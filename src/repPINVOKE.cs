@@ -3,23 +3,15 @@ namespace Ixrivex.SelvaVan.Report {
 using System;
 using System.Runtime.InteropServices;
 
-/// <summary>
-/// The native entry points of module rep. Native code reports errors through the registered
-/// callbacks, which leave a pending exception that the wrappers rethrow after each call.
-/// </summary>
 internal class repPINVOKE {
 
   public class SWIGPendingException {
     [ThreadStatic]
     private static Exception pendingException;
 
-    public static bool Pending {
-      get { return pendingException != null; }
-    }
+    public static bool Pending => pendingException != null;
 
-    public static void Set(Exception e) {
-      pendingException = e;
-    }
+    public static void Set(Exception e) => pendingException = e;
 
     public static Exception Retrieve() {
       Exception e = pendingException;
@@ -31,19 +23,13 @@ internal class repPINVOKE {
   protected class SWIGExceptionHelper {
     public delegate void ExceptionArgumentDelegate(string message, string paramName);
 
-    static ExceptionArgumentDelegate argumentNullDelegate = SetPendingArgumentNullException;
-    static ExceptionArgumentDelegate argumentOutOfRangeDelegate = SetPendingArgumentOutOfRangeException;
+    static ExceptionArgumentDelegate argumentNullDelegate =
+      (message, paramName) => SWIGPendingException.Set(new ArgumentNullException(paramName, message));
+    static ExceptionArgumentDelegate argumentOutOfRangeDelegate =
+      (message, paramName) => SWIGPendingException.Set(new ArgumentOutOfRangeException(paramName, message));
 
     [DllImport("rep")]
-    public static extern void SWIGRegisterExceptionArgumentCallbacks_rep(ExceptionArgumentDelegate argumentNullDelegate, ExceptionArgumentDelegate argumentOutOfRangeDelegate);
-
-    static void SetPendingArgumentNullException(string message, string paramName) {
-      SWIGPendingException.Set(new ArgumentNullException(paramName, message));
-    }
-
-    static void SetPendingArgumentOutOfRangeException(string message, string paramName) {
-      SWIGPendingException.Set(new ArgumentOutOfRangeException(paramName, message));
-    }
+    public static extern void SWIGRegisterExceptionArgumentCallbacks_rep(ExceptionArgumentDelegate jarg1, ExceptionArgumentDelegate jarg2);
 
     static SWIGExceptionHelper() {
       SWIGRegisterExceptionArgumentCallbacks_rep(argumentNullDelegate, argumentOutOfRangeDelegate);

@@ -1,6 +1,5 @@
-// Stand-in for the one class of the UnstructGrid component that this library uses: a model made
-// of named parts, each with an element count. The real component is not part of this project;
-// this class keeps its parts in the native stand-in stubs/rep.cpp.
+// Stand-in for the UnstructGrid component's model class, which this project does not have: named
+// parts with element counts, kept in the native stand-in stubs/rep.cpp.
 namespace Ixrivex.SelvaVan.UnstructGrid {
 
 using System;
@@ -22,18 +21,9 @@ public class UnstructGridModel : IDisposable {
     return (obj == null) ? new HandleRef(null, IntPtr.Zero) : obj.swigCPtr;
   }
 
-  ~UnstructGridModel() {
-    Dispose();
-  }
-
   public void Dispose() {
-    lock(this) {
-      if (swigCPtr.Handle != IntPtr.Zero) {
-        delete_UnstructGridModel(swigCPtr);
-        swigCPtr = new HandleRef(null, IntPtr.Zero);
-      }
-    }
-    GC.SuppressFinalize(this);
+    if (swigCPtr.Handle != IntPtr.Zero) delete_UnstructGridModel(swigCPtr);
+    swigCPtr = new HandleRef(null, IntPtr.Zero);
   }
 
   public void addPart(Str name, UInt32 elementCount) {

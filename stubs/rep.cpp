@@ -1,21 +1,20 @@
-// Stand-in for the native `rep` library of the report component. The real library is the maker's
-// and not part of this project; this one keeps repositories, snapshots and tables in plain structs,
-// saves them in its own binary format and writes reports from templates, so that the C# wrappers
-// in src/ run. It also holds the parts of the UnstructGridModel stand-in (stubs/UnstructGridModel.cs).
+// Stand-in for the maker's native `rep` library, which this project does not have: plain structs for
+// repositories, snapshots and tables, its own repository file format, and HTML, Word and PowerPoint
+// reports from templates. It also keeps the parts of the stand-in stubs/UnstructGridModel.cs.
 #include <cstdint>
 #include <cstring>
 #include <functional>
 #include <fstream>
 #include <map>
 #include <memory>
-#include <sstream>
+#include <iterator>
 #include <string>
 #include <vector>
 #include <zip.h>
 #include <zlib.h>
 
 using namespace std;
-#define EXPORT extern "C" __attribute__((visibility("default")))
+#define EXPORT extern "C"
 typedef unsigned B;  // a C# bool crosses as a 4-byte value
 
 typedef void (*ArgumentCallback)(const char* message, const char* paramName);
@@ -27,11 +26,7 @@ EXPORT void SWIGRegisterExceptionArgumentCallbacks_rep(ArgumentCallback n, Argum
 
 static bool readFile(const string& name, string& out) {
   ifstream f(name, ios::binary);
-  if (!f) return false;
-  ostringstream ss;
-  ss << f.rdbuf();
-  out = ss.str();
-  return true;
+  return f && (out.assign(istreambuf_iterator<char>(f), {}), true);
 }
 
 static bool writeFile(const string& name, const string& data) {
@@ -62,8 +57,7 @@ EXPORT void delete_UIntArr(UIntArr* a) { delete a; }
 
 struct Image { unsigned w, h; string rgba; };
 EXPORT Image* new_Image(unsigned w, unsigned h, const char* data) {
-  size_t n = size_t(w) * h * 4;
-  return new Image{w, h, data ? string(data, n) : string(n, '\0')};
+  return new Image{w, h, string(data, size_t(w) * h * 4)};
 }
 EXPORT void delete_Image(Image* i) { delete i; }
 
@@ -119,8 +113,7 @@ EXPORT Table* new_Table__SWIG_1(Table* other) {
 EXPORT unsigned Table_RowCount_get(Table* t) { return t->rows; }
 EXPORT unsigned Table_ColumnCount_get(Table* t) { return t->cols; }
 EXPORT string* Table_value(Table* t, unsigned r, unsigned c) {
-  if (r >= t->rows) return argumentOutOfRange("Row is past the table.", "row"), nullptr;
-  if (c >= t->cols) return argumentOutOfRange("Column is past the table.", "col"), nullptr;
+  if (r >= t->rows || c >= t->cols) return argumentOutOfRange("The cell is past the table.", r >= t->rows ? "row" : "col"), nullptr;
   return new string(t->cells[size_t(r) * t->cols + c]);
 }
 EXPORT B Table_setValue(Table* t, unsigned r, unsigned c, string* v) {
@@ -208,81 +201,61 @@ EXPORT void Repository_removeAllSnapshots(Repository* r) {
   r->snapshots.clear();
 }
 
-// The repository file: the magic, then the snapshots as 32-bit numbers and length-prefixed text.
-static const string MAGIC = "REPSTUB1";
-struct Writer {
-  string b = MAGIC;
-  void u(uint32_t v) { b.append((const char*)&v, 4); }
-  void s(const string& v) { u(v.size()), b += v; }
-};
-struct Reader {
-  string b;
-  size_t p = MAGIC.size();
+// The repository file: the magic, then each snapshot as 32-bit numbers and length-prefixed text.
+struct Archive {
+  bool reading;
+  string b = "REPSTUB1";
+  size_t p = b.size();
   void need(size_t n) {
-    if (b.size() - p < n) throw 0;
+    if (reading && b.size() - p < n) throw 0;
   }
-  uint32_t u() {
-    uint32_t v;
-    need(4), memcpy(&v, &b[p], 4), p += 4;
-    return v;
+  void operator()(uint32_t& v) {
+    need(4);
+    if (reading) memcpy(&v, &b[p], 4), p += 4;
+    else b.append((const char*)&v, 4);
   }
-  string s() {
-    size_t n = u();
-    need(n), p += n;
-    return b.substr(p - n, n);
+  void operator()(string& v) {
+    uint32_t n = v.size();
+    (*this)(n), need(n);
+    if (reading) v = b.substr(p, n), p += n;
+    else b += v;
   }
 };
-
-EXPORT B Repository_saveRepository(Repository* r, string* file) {
-  Writer w;
-  w.u(r->snapshots.size());
-  for (auto s : r->snapshots) {
-    w.u(s->type);
-    for (auto f : {&s->Name, &s->Title, &s->Description, &s->CloudViewerUrl, &s->OriginalModelPath}) w.s(*f);
-    w.u(s->fields.size());
-    for (auto& kv : s->fields) w.s(kv.first), w.s(kv.second);
-    w.u(bool(s->image));
-    if (s->image) w.u(s->image->w), w.u(s->image->h), w.s(s->image->rgba);
-    w.u(bool(s->vtfx));
-    if (s->vtfx) w.s(s->vtfx->data);
-    w.u(bool(s->table));
-    if (auto t = s->table) {
-      w.u(t->rows), w.u(t->cols);
-      for (auto& c : t->cells) w.s(c);
-      w.s(t->ChartXAxisTitle), w.s(t->ChartYAxisTitle);
-    }
+static void serialize(Archive& a, Snapshot& s) {
+  uint32_t type = s.type, fields = s.fields.size(), has[] = {bool(s.image), bool(s.vtfx), bool(s.table)};
+  for (auto n : {&type, &fields, has, has + 1, has + 2}) a(*n);
+  for (auto f : {&s.Name, &s.Title, &s.Description, &s.CloudViewerUrl, &s.OriginalModelPath}) a(*f);
+  vector<string> pairs;
+  for (auto& kv : s.fields) pairs.push_back(kv.first), pairs.push_back(kv.second);
+  pairs.resize(fields * 2);
+  for (size_t i = 0; i < pairs.size(); i += 2) a(pairs[i]), a(pairs[i + 1]), s.fields[pairs[i]] = pairs[i + 1];
+  s.type = type;
+  if (has[0]) {
+    if (!s.image) s.image.reset(new Image{});
+    a(s.image->w), a(s.image->h), a(s.image->rgba);
   }
-  return writeFile(str(file), w.b);
+  if (has[1]) a((s.vtfx ? s.vtfx : s.vtfx = make_unique<VTFxMemoryFile>())->data);
+  if (auto t = has[2] ? s.table ? s.table : s.table = new Table : nullptr) {
+    a(t->rows), a(t->cols);
+    t->cells.resize(size_t(t->rows) * t->cols);
+    for (auto& c : t->cells) a(c);
+    a(t->ChartXAxisTitle), a(t->ChartYAxisTitle);
+  }
 }
-
+EXPORT B Repository_saveRepository(Repository* r, string* file) {
+  Archive a{false};
+  uint32_t n = r->snapshots.size();
+  a(n);
+  for (auto s : r->snapshots) serialize(a, *s);
+  return writeFile(str(file), a.b);
+}
 EXPORT B Repository_loadRepository(Repository* r, string* file) {
-  Reader x;
-  if (!readFile(str(file), x.b) || x.b.compare(0, MAGIC.size(), MAGIC) != 0) return false;
+  Archive a{true};
   vector<Snapshot*> loaded;
+  if (!readFile(str(file), a.b) || a.b.compare(0, a.p, "REPSTUB1")) return false;
   try {
-    for (uint32_t n = x.u(); n--;) {
-      auto s = new Snapshot;
-      loaded.push_back(s);
-      s->type = x.u();
-      for (auto f : {&s->Name, &s->Title, &s->Description, &s->CloudViewerUrl, &s->OriginalModelPath}) *f = x.s();
-      for (uint32_t k = x.u(); k--;) {
-        string key = x.s();
-        s->fields[key] = x.s();
-      }
-      if (x.u()) {
-        s->image.reset(new Image{x.u(), x.u(), {}});
-        s->image->rgba = x.s();
-        if (s->image->rgba.size() != size_t(s->image->w) * s->image->h * 4) throw 0;
-      }
-      if (x.u()) s->vtfx.reset(new VTFxMemoryFile{x.s()});
-      if (x.u()) {
-        uint32_t rows = x.u(), cols = x.u();
-        x.need(size_t(rows) * cols * 4);
-        s->table = new_Table__SWIG_0(rows, cols);
-        for (auto& c : s->table->cells) c = x.s();
-        s->table->ChartXAxisTitle = x.s(), s->table->ChartYAxisTitle = x.s();
-      }
-    }
+    uint32_t n;
+    for (a(n); n--;) loaded.push_back(new Snapshot), serialize(a, *loaded.back());
   } catch (int) {
     for (auto s : loaded) release(s);
     return false;
@@ -291,12 +264,6 @@ EXPORT B Repository_loadRepository(Repository* r, string* file) {
   r->snapshots = loaded;
   return true;
 }
-
-// The component and the field values generator.
-struct ReportComponent {};
-struct FieldValuesGenerator {};
-EXPORT void delete_ReportComponent(ReportComponent* c) { delete c; }
-EXPORT void delete_FieldValuesGenerator(FieldValuesGenerator* g) { delete g; }
 
 static bool initialized;
 static const unsigned VERSION = 1 << 16 | 2 << 8 | 0;
@@ -385,7 +352,7 @@ static string fill(const string& t, const string& tag, Resolver resolve, Rendere
   for (auto& p : findPlaceholders(t)) {
     size_t from = p.pos, to = p.end, a = t.rfind("<" + tag + ">", p.pos), b = t.rfind("<" + tag + " ", p.pos);
     if (!tag.empty()) {
-      from = a == string::npos ? b : b == string::npos ? a : max(a, b);
+      from = max(a + 1, b + 1) - 1;  // the later of the two, npos when neither
       to = t.find("</" + tag + ">", p.end);
       to += to == string::npos ? 0 : tag.size() + 3;
     }
@@ -426,7 +393,15 @@ static string escape(const string& s) {
 static string axisTitles(const Table* t) {
   return t->ChartXAxisTitle + (t->ChartXAxisTitle.empty() || t->ChartYAxisTitle.empty() ? "" : " / ") + t->ChartYAxisTitle;
 }
-static const string& cell(const Table* t, unsigned r, unsigned c) { return t->cells[size_t(r) * t->cols + c]; }
+// The table's rows, each cell made by cellXml(text, whether in the first row).
+static string tableRows(const Table* t, const string& row, const string& end, function<string(const string&, bool)> cellXml) {
+  string x;
+  for (unsigned r = 0; r < t->rows; r++, x += end) {
+    x += row;
+    for (unsigned k = 0; k < t->cols; k++) x += cellXml(t->cells[size_t(r) * t->cols + k], !r);
+  }
+  return x;
+}
 
 static string html(const Creator* c, const Snapshot* s) {
   string h = "<section><h2>" + escape(s->Title) + "</h2><p>" + escape(expand(s)) + "</p>", img;
@@ -435,13 +410,8 @@ static string html(const Creator* c, const Snapshot* s) {
     img = "<object type=\"application/x-vtfx\" data=\"data:application/x-vtfx;base64," + base64(s->vtfx->data) + "\">" + img + "</object>";
   h += img;
   if (auto t = s->table) {
-    h += "<table>" + (axisTitles(t).empty() ? "" : "<caption>" + escape(axisTitles(t)) + "</caption>");
-    for (unsigned r = 0; r < t->rows; r++) {
-      h += "<tr>";
-      for (unsigned k = 0; k < t->cols; k++) h += (r ? "<td>" : "<th>") + escape(cell(t, r, k)) + (r ? "</td>" : "</th>");
-      h += "</tr>";
-    }
-    h += "</table>";
+    h += "<table>" + (axisTitles(t).empty() ? "" : "<caption>" + escape(axisTitles(t)) + "</caption>") +
+         tableRows(t, "<tr>", "</tr>", [](const string& v, bool head) { return (head ? "<th>" : "<td>") + escape(v) + (head ? "</th>" : "</td>"); }) + "</table>";
   }
   if (!s->CloudViewerUrl.empty()) h += "<p><a href=\"" + escape(s->CloudViewerUrl) + "\">" + escape(s->CloudViewerUrl) + "</a></p>";
   return h + "</section>\n";
@@ -483,14 +453,13 @@ static bool zipRead(const string& file, const string& entry, string& out) {
 }
 static const string REL = "http://schemas.openxmlformats.org/officeDocument/2006/relationships/";
 static const string DML = "http://schemas.openxmlformats.org/drawingml/2006/";
-// The template's parts as changed for the report; root is word/ or ppt/, up leads from the relating part to root.
+// The report's changed parts; root is word/ or ppt/, up leads from a relating part to root.
 struct Package {
   string templateFile, root, up;
   map<string, string> parts;
   int files = 0;
   string& part(const string& name) {
-    if (!parts.count(name) && !zipRead(templateFile, name, parts[name]))
-      parts[name] = "<?xml version=\"1.0\" encoding=\"UTF-8\"?><Relationships xmlns=\"http://schemas.openxmlformats.org/package/2006/relationships\"></Relationships>";
+    if (!parts.count(name)) zipRead(templateFile, name, parts[name]);
     return parts[name];
   }
   void insert(const string& name, const string& before, const string& xml) {
@@ -518,21 +487,30 @@ struct Package {
     return zip_close(z) == 0;
   }
 };
+static string attributeText(const string& xml, size_t from, const string& name) {
+  size_t a = xml.find(" " + name + "=\"", from) + name.size() + 3;
+  return xml.substr(a, xml.find('"', a) - a);
+}
 static long long attribute(const string& xml, const string& tag, const string& name, long long otherwise) {
-  size_t p = xml.find("<" + tag + " "), a = xml.find(" " + name + "=\"", p);
-  return p == string::npos || a > xml.find('>', p) ? otherwise : atoll(&xml[a + name.size() + 3]);
+  size_t p = xml.find("<" + tag + " ");
+  return p == string::npos || xml.find(" " + name + "=\"", p) > xml.find('>', p) ? otherwise : atoll(attributeText(xml, p, name).c_str());
 }
 static string xfrm(long long x, long long y, long long cx, long long cy) {
   return "<a:off x=\"" + to_string(x) + "\" y=\"" + to_string(y) + "\"/><a:ext cx=\"" + to_string(cx) + "\" cy=\"" + to_string(cy) + "\"/>";
 }
 static string blip(const string& id) { return "<a:blip r:embed=\"" + id + "\"/><a:stretch><a:fillRect/></a:stretch>"; }
 
+// Embeds a VTFx snapshot's model when asked; true where the 3D plugin shows it.
+static bool model(const Creator* c, Package& pk, const string& rels, const Snapshot* s) {
+  if (s->type == OBJECT_VTFX && s->vtfx && c->embed) pk.add(rels, "embeddings/", "vtfx", s->vtfx->data);
+  return s->type == OBJECT_VTFX && c->use3d;
+}
 static string wordParagraph(const string& text, bool bold = false) {
   return "<w:p><w:r>" + string(bold ? "<w:rPr><w:b/></w:rPr>" : "") + "<w:t xml:space=\"preserve\">" + escape(text) + "</w:t></w:r></w:p>";
 }
 static string wordPicture(const string& id, int n, long long cx, long long cy) {
   string pr = " id=\"" + to_string(n) + "\" name=\"Picture " + to_string(n) + "\"/>";
-  return "<w:p><w:r><w:drawing><wp:inline xmlns:wp=\"" + DML + "wordprocessingDrawing\"><wp:extent cx=\"" + to_string(cx) + "\" cy=\"" +
+  return "<w:p><w:r><w:drawing><wp:inline><wp:extent cx=\"" + to_string(cx) + "\" cy=\"" +
          to_string(cy) + "\"/><wp:docPr" + pr + "<a:graphic xmlns:a=\"" + DML + "main\"><a:graphicData uri=\"" + DML +
          "picture\"><pic:pic xmlns:pic=\"" + DML + "picture\"><pic:nvPicPr><pic:cNvPr" + pr + "<pic:cNvPicPr/></pic:nvPicPr><pic:blipFill>" +
          blip(id) + "</pic:blipFill><pic:spPr><a:xfrm>" + xfrm(0, 0, cx, cy) +
@@ -552,21 +530,12 @@ static bool generateReportCreatorWord(Creator* c, const string& file) {
         string id = pk.add(rels, "media/", "png", png(*i));
         x += wordPicture(id, pk.files, width * 635, width * 635 * i->h / max(i->w, 1u));
       }
-      if (s->type == OBJECT_VTFX && c->use3d) x += wordParagraph("3D model: " + s->Name);
-      if (s->type == OBJECT_VTFX && s->vtfx && c->embed) pk.add(rels, "embeddings/", "vtfx", s->vtfx->data);
+      if (model(c, pk, rels, s)) x += wordParagraph("3D model: " + s->Name);
       if (auto t = s->table) {
         if (!axisTitles(t).empty()) x += wordParagraph(axisTitles(t));
-        x += "<w:tbl><w:tblPr><w:tblBorders>";
-        for (auto side : {"top", "left", "bottom", "right", "insideH", "insideV"}) x += "<w:" + string(side) + " w:val=\"single\" w:sz=\"4\"/>";
-        x += "</w:tblBorders></w:tblPr><w:tblGrid>";
+        x += "<w:tbl><w:tblGrid>";
         for (unsigned k = 0; k < t->cols; k++) x += "<w:gridCol w:w=\"" + to_string(width / t->cols) + "\"/>";
-        x += "</w:tblGrid>";
-        for (unsigned r = 0; r < t->rows; r++) {
-          x += "<w:tr>";
-          for (unsigned k = 0; k < t->cols; k++) x += "<w:tc>" + wordParagraph(cell(t, r, k), !r) + "</w:tc>";
-          x += "</w:tr>";
-        }
-        x += "</w:tbl><w:p/>";
+        x += "</w:tblGrid>" + tableRows(t, "<w:tr>", "</w:tr>", [](const string& v, bool head) { return "<w:tc>" + wordParagraph(v, head) + "</w:tc>"; }) + "</w:tbl><w:p/>";
       }
       if (!s->CloudViewerUrl.empty()) x += wordParagraph(s->CloudViewerUrl);
     }
@@ -575,5 +544,90 @@ static bool generateReportCreatorWord(Creator* c, const string& file) {
   return pk.write(file);
 }
 
+static const string RECT = "<a:prstGeom prst=\"rect\"><a:avLst/></a:prstGeom>";
+static string shapeName(const string& kind) {
+  static int id = 10000;
+  string n = to_string(++id);
+  return "<p:nv" + kind + "Pr><p:cNvPr id=\"" + n + "\" name=\"Report " + n + "\"/><p:cNv" + kind + "Pr/><p:nvPr/></p:nv" + kind + "Pr>";
+}
+static string slideParagraph(const string& text, bool bold = false) {
+  return "<a:p><a:r><a:rPr lang=\"en-US\"" + string(bold ? " b=\"1\"" : "") + "/><a:t>" + escape(text) + "</a:t></a:r></a:p>";
+}
+// A slide's placeholder resolves to one snapshot, shown in the box of the placeholder's shape.
+static string slideShapes(Creator* c, Package& pk, const string& rels, const Snapshot* s, const string& shape) {
+  long long x = attribute(shape, "a:off", "x", 0), y = attribute(shape, "a:off", "y", 0), cx = attribute(shape, "a:ext", "cx", 9144000),
+            cy = attribute(shape, "a:ext", "cy", 5143500), top = cy / 3, below = cy - top;
+  string out;
+  string text = slideParagraph(s->Title, true) + slideParagraph(expand(s));
+  if (s->table && !axisTitles(s->table).empty()) text += slideParagraph(axisTitles(s->table));
+  if (model(c, pk, rels, s)) text += slideParagraph("3D model: " + s->Name);
+  if (!s->CloudViewerUrl.empty()) text += slideParagraph(s->CloudViewerUrl);
+  out += "<p:sp>" + shapeName("Sp") + "<p:spPr><a:xfrm>" + xfrm(x, y, cx, top) + "</a:xfrm>" + RECT +
+         "</p:spPr><p:txBody><a:bodyPr/><a:lstStyle/>" + text + "</p:txBody></p:sp>";
+  if (auto i = s->image.get()) {
+    long long w = min(cx, below * i->w / max(i->h, 1u));
+    out += "<p:pic>" + shapeName("Pic") + "<p:blipFill>" + blip(pk.add(rels, "media/", "png", png(*i))) + "</p:blipFill><p:spPr><a:xfrm>" +
+           xfrm(x, y + top, w, w * i->h / max(i->w, 1u)) + "</a:xfrm>" + RECT + "</p:spPr></p:pic>";
+  }
+  if (auto t = s->table) {
+    out += "<p:graphicFrame>" + shapeName("GraphicFrame") + "<p:xfrm>" + xfrm(x, y + top, cx, below) + "</p:xfrm><a:graphic><a:graphicData uri=\"" + DML +
+           "table\"><a:tbl><a:tblGrid>";
+    for (unsigned k = 0; k < t->cols; k++) out += "<a:gridCol w=\"" + to_string(cx / t->cols) + "\"/>";
+    out += "</a:tblGrid>" + tableRows(t, "<a:tr h=\"" + to_string(below / t->rows) + "\">", "</a:tr>", [](const string& v, bool head) {
+             return "<a:tc><a:txBody><a:bodyPr/><a:lstStyle/>" + slideParagraph(v, head) + "</a:txBody><a:tcPr/></a:tc>";
+           }) + "</a:tbl></a:graphicData></a:graphic></p:graphicFrame>";
+  }
+  return out;
+}
+static string relationshipsOf(const string& part) {
+  size_t s = part.rfind('/') + 1;
+  return part.substr(0, s) + "_rels/" + part.substr(s) + ".rels";
+}
+// The slides in order: their relationship ids in ppt/presentation.xml and their parts.
+static vector<pair<string, string>> slides(Package& pk) {
+  vector<pair<string, string>> out;
+  string pres = pk.part("ppt/presentation.xml"), rels = pk.part("ppt/_rels/presentation.xml.rels");
+  for (size_t p = pres.find("<p:sldId "); p != string::npos; p = pres.find("<p:sldId ", p + 1)) {
+    string id = attributeText(pres, p, "r:id");
+    out.push_back({id, "ppt/" + attributeText(rels, rels.rfind('<', rels.find("\"" + id + "\"")), "Target")});
+  }
+  return out;
+}
+static bool slideTemplate(const string& file, string& text) {
+  Package pk{file, "ppt/", "../"};
+  if (!zipRead(file, "ppt/presentation.xml", text)) return false;
+  text.clear();
+  for (auto& slide : slides(pk)) text += pk.part(slide.second);
+  return true;
+}
+static bool generateReportCreatorPowerPoint(Creator* c, const string& file) {
+  Package pk{c->templateFile, "ppt/", "../"};
+  string text;
+  if (!slideTemplate(c->templateFile, text)) return false;
+  int added = 0;
+  for (auto& slide : slides(pk)) {
+    string xml = pk.part(slide.second), rels = pk.part(relationshipsOf(slide.second)), after = slide.first;
+    vector<Snapshot*> generic;
+    for (auto& p : findPlaceholders(xml))
+      if (p.kind == "generic") generic = resolve(c, p);
+    // A slide holding {{generic}} is made once per generic snapshot, the first in its own part.
+    for (size_t i = 0; i < max<size_t>(generic.size(), 1); i++) {
+      string part = slide.second;
+      if (i) {
+        part = "ppt/slides/slideRep" + to_string(++added) + ".xml";
+        pk.parts[relationshipsOf(part)] = rels;
+        pk.insert("[Content_Types].xml", "</Types>", "<Override PartName=\"/" + part + "\" ContentType=\"application/vnd.openxmlformats-officedocument.presentationml.slide+xml\"/>");
+        string id = pk.relate("ppt/_rels/presentation.xml.rels", "slide", part.substr(4)), &pres = pk.part("ppt/presentation.xml");
+        pres.insert(pres.find("/>", pres.find("r:id=\"" + after + "\"")) + 2, "<p:sldId id=\"" + to_string(100000 + added) + "\" r:id=\"" + id + "\"/>");
+        after = id;
+      }
+      pk.parts[part] = fill(xml, "p:sp", [&](const Placeholder& p) { return p.kind == "generic" && generic.size() ? vector<Snapshot*>{generic[i]} : resolve(c, p); },
+                            [&](const vector<Snapshot*>& list, const string& shape) { return slideShapes(c, pk, relationshipsOf(part), list[0], shape); });
+    }
+  }
+  return pk.write(file);
+}
+
 CREATOR(ReportCreatorHtml, readFile)
 CREATOR(ReportCreatorWord, wordTemplate)
+CREATOR(ReportCreatorPowerPoint, slideTemplate)
