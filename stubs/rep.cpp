@@ -287,7 +287,7 @@ EXPORT StrStrMap* FieldValuesGenerator_getFieldValuesFromModel(UnstructGridModel
   if (!m) return argumentNull("The model is null.", "model"), nullptr;
   unsigned long long elements = 0;
   string names;
-  for (auto& p : m->parts) elements += p.second, names += (names.empty() ? "" : ", ") + p.first;
+  for (auto& p : m->parts) elements += p.second, names += (&p == &m->parts[0] ? "" : ", ") + p.first;
   return new StrStrMap{{"PartCount", to_string(m->parts.size())}, {"ElementCount", to_string(elements)}, {"PartNames", names}};
 }
 
