@@ -602,8 +602,7 @@ static bool slideTemplate(const string& file, string& text) {
 }
 static bool generateReportCreatorPowerPoint(Creator* c, const string& file) {
   Package pk{c->templateFile, "ppt/", "../"};
-  string text;
-  if (!slideTemplate(c->templateFile, text)) return false;
+  if (pk.part("ppt/presentation.xml").empty()) return false;
   int added = 0;
   for (auto& slide : slides(pk)) {
     string xml = pk.part(slide.second), rels = pk.part(relationshipsOf(slide.second)), after = slide.first;
