@@ -15,7 +15,7 @@
 
 using namespace std;
 #define EXPORT extern "C"
-typedef unsigned B;  // a C# bool crosses as a 4-byte value
+typedef unsigned Bool;  // a C# bool crosses as a 4-byte value
 
 typedef void (*ArgumentCallback)(const char* message, const char* paramName);
 static ArgumentCallback argumentNull, argumentOutOfRange;
@@ -116,7 +116,7 @@ EXPORT string* Table_value(Table* t, unsigned r, unsigned c) {
   if (r >= t->rows || c >= t->cols) return argumentOutOfRange("The cell is past the table.", r >= t->rows ? "row" : "col"), nullptr;
   return new string(t->cells[size_t(r) * t->cols + c]);
 }
-EXPORT B Table_setValue(Table* t, unsigned r, unsigned c, string* v) {
+EXPORT Bool Table_setValue(Table* t, unsigned r, unsigned c, string* v) {
   if (r >= t->rows || c >= t->cols) return false;
   t->cells[size_t(r) * t->cols + c] = str(v);
   return true;
@@ -156,7 +156,7 @@ EXPORT void Snapshot_Table_set(Snapshot* s, Table* t) {
   s->table = t;
 }
 EXPORT Table* Snapshot_Table_get(Snapshot* s) { return s->table; }
-EXPORT B Snapshot_setModelVTFxFromFile(Snapshot* s, string* file) {
+EXPORT Bool Snapshot_setModelVTFxFromFile(Snapshot* s, string* file) {
   string data;
   if (!readFile(str(file), data) || data.empty()) return false;
   s->vtfx.reset(new VTFxMemoryFile{data});
@@ -190,7 +190,7 @@ EXPORT Snapshot* Repository_snapshot(Repository* r, unsigned i) { return i < r->
 EXPORT void Repository_addSnapshot(Repository* r, Snapshot* s) {
   if (s) r->snapshots.push_back(hold(s));
 }
-EXPORT B Repository_removeSnapshot(Repository* r, unsigned i) {
+EXPORT Bool Repository_removeSnapshot(Repository* r, unsigned i) {
   if (i >= r->snapshots.size()) return false;
   release(r->snapshots[i]);
   r->snapshots.erase(r->snapshots.begin() + i);
@@ -242,14 +242,14 @@ static void serialize(Archive& a, Snapshot& s) {
     a(t->ChartXAxisTitle), a(t->ChartYAxisTitle);
   }
 }
-EXPORT B Repository_saveRepository(Repository* r, string* file) {
+EXPORT Bool Repository_saveRepository(Repository* r, string* file) {
   Archive a{false};
   uint32_t n = r->snapshots.size();
   a(n);
   for (auto s : r->snapshots) serialize(a, *s);
   return writeFile(str(file), a.b);
 }
-EXPORT B Repository_loadRepository(Repository* r, string* file) {
+EXPORT Bool Repository_loadRepository(Repository* r, string* file) {
   Archive a{true};
   vector<Snapshot*> loaded;
   if (!readFile(str(file), a.b) || a.b.compare(0, a.p, "REPSTUB1")) return false;
@@ -267,11 +267,11 @@ EXPORT B Repository_loadRepository(Repository* r, string* file) {
 
 static bool initialized;
 static const unsigned VERSION = 1 << 16 | 2 << 8 | 0;
-EXPORT B ReportComponent_initialize(Instance* instance) {
+EXPORT Bool ReportComponent_initialize(Instance* instance) {
   if (instance) initialized = true;
   return instance != nullptr;
 }
-EXPORT B ReportComponent_isInitialized() { return initialized; }
+EXPORT Bool ReportComponent_isInitialized() { return initialized; }
 EXPORT unsigned ReportComponent_version() { return VERSION; }
 EXPORT string* ReportComponent_versionString() {
   return new string(to_string(VERSION >> 16) + "." + to_string(VERSION >> 8 & 255) + "." + to_string(VERSION & 255));
@@ -324,14 +324,14 @@ static vector<Snapshot*> resolve(const Creator* c, const Placeholder& p) {
 }
 
 typedef bool (*TemplateReader)(const string& file, string& text);
-static B summarize(TemplateReader read, string* file, string* summary) {
+static Bool summarize(TemplateReader read, string* file, string* summary) {
   string t, s;
   if (!read(str(file), t)) return false;
   for (auto& p : findPlaceholders(t)) s += p.text + "\n";
   if (summary) *summary = s;
   return true;
 }
-static B validate(TemplateReader read, Creator* c, string* summary) {
+static Bool validate(TemplateReader read, Creator* c, string* summary) {
   string t, s;
   if (!read(c->templateFile, t)) s = "template " + c->templateFile + " can't be read\n";
   for (auto& p : findPlaceholders(t))
@@ -434,11 +434,11 @@ static bool generateReportCreatorHtml(Creator* c, const string& file) {
   EXPORT void delete_##T(Creator* c) { delete c; } \
   EXPORT void T##_setReferenceRepository(Creator* c, Repository* r) { hold(r), release(c->reference), c->reference = r; } \
   EXPORT void T##_setGenericSnapshotIndices(Creator* c, UIntArr* a) { c->indices = a ? *a : UIntArr(); } \
-  EXPORT void T##_setUse3dPlugin(Creator* c, B use) { c->use3d = use; } \
-  EXPORT void T##_setEmbedVTFx(Creator* c, B embed) { c->embed = embed; } \
-  EXPORT B T##_summarize(string* templateFile, string* summary) { return summarize(read, templateFile, summary); } \
-  EXPORT B T##_validate(Creator* c, string* summary) { return validate(read, c, summary); } \
-  EXPORT B T##_generate(Creator* c, string* file) { return generate##T(c, str(file)); }
+  EXPORT void T##_setUse3dPlugin(Creator* c, Bool use) { c->use3d = use; } \
+  EXPORT void T##_setEmbedVTFx(Creator* c, Bool embed) { c->embed = embed; } \
+  EXPORT Bool T##_summarize(string* templateFile, string* summary) { return summarize(read, templateFile, summary); } \
+  EXPORT Bool T##_validate(Creator* c, string* summary) { return validate(read, c, summary); } \
+  EXPORT Bool T##_generate(Creator* c, string* file) { return generate##T(c, str(file)); }
 
 
 // Word and PowerPoint packages, read and written with libzip.
