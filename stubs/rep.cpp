@@ -501,7 +501,7 @@ static string xfrm(long long x, long long y, long long cx, long long cy) {
 static string blip(const string& id) { return "<a:blip r:embed=\"" + id + "\"/><a:stretch><a:fillRect/></a:stretch>"; }
 
 // Embeds a VTFx snapshot's model when asked; true where the 3D plugin shows it.
-static bool model(const Creator* c, Package& pk, const string& rels, const Snapshot* s) {
+static bool embedModel(const Creator* c, Package& pk, const string& rels, const Snapshot* s) {
   if (s->type == OBJECT_VTFX && s->vtfx && c->embed) pk.add(rels, "embeddings/", "vtfx", s->vtfx->data);
   return s->type == OBJECT_VTFX && c->use3d;
 }
@@ -530,7 +530,7 @@ static bool generateReportCreatorWord(Creator* c, const string& file) {
         string id = pk.add(rels, "media/", "png", png(*i));
         x += wordPicture(id, pk.files, width * 635, width * 635 * i->h / max(i->w, 1u));
       }
-      if (model(c, pk, rels, s)) x += wordParagraph("3D model: " + s->Name);
+      if (embedModel(c, pk, rels, s)) x += wordParagraph("3D model: " + s->Name);
       if (auto t = s->table) {
         if (!axisTitles(t).empty()) x += wordParagraph(axisTitles(t));
         x += "<w:tbl><w:tblGrid>";
@@ -560,7 +560,7 @@ static string slideShapes(Creator* c, Package& pk, const string& rels, const Sna
   string out;
   string text = slideParagraph(s->Title, true) + slideParagraph(expand(s));
   if (s->table && !axisTitles(s->table).empty()) text += slideParagraph(axisTitles(s->table));
-  if (model(c, pk, rels, s)) text += slideParagraph("3D model: " + s->Name);
+  if (embedModel(c, pk, rels, s)) text += slideParagraph("3D model: " + s->Name);
   if (!s->CloudViewerUrl.empty()) text += slideParagraph(s->CloudViewerUrl);
   out += "<p:sp>" + shapeName("Sp") + "<p:spPr><a:xfrm>" + xfrm(x, y, cx, top) + "</a:xfrm>" + RECT +
          "</p:spPr><p:txBody><a:bodyPr/><a:lstStyle/>" + text + "</p:txBody></p:sp>";
