@@ -97,7 +97,7 @@ public class ReportTests
         table.setValue(1, 2, S("changed"));
         Assert.Equal("2 3 v ", $"{copy.RowCount} {copy.ColumnCount} {copy.value(1, 2)} {copy.value(0, 0)}");
         Assert.Throws<ArgumentOutOfRangeException>(() => table.value(2, 0));
-        Assert.Throws<ArgumentNullException>(() => new Table((Table)null));
+        Assert.Throws<ArgumentNullException>(() => new Table(null));
         var snapshot = new Snapshot(OBJECT_TABLE) { Table = copy };
         copy.Dispose();
         Assert.Equal("v", snapshot.Table.value(1, 2).ToString());
